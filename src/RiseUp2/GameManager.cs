@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using Evvezo.Utils;
 using Gartaro.Extension;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Evvezo.CrossPromotion;
-using DG.Tweening;
 
 namespace Gartaro.RiseUp2
 {
@@ -117,10 +114,7 @@ namespace Gartaro.RiseUp2
             {
                 if (Input.GetMouseButton(0))
                 {
-                    // Although the gate is the mouse button, the position is read from touch 0.
-                    // That call needs at least one active touch, so this path relies on touch
-                    // input.
-                    Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+                    Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     if (_clicked == false)
                     {
                         _firstMousePos = mousePos;

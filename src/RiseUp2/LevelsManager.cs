@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Evvezo.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 namespace Gartaro.RiseUp2
 {

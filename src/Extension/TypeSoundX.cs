@@ -1,0 +1,6 @@
+namespace Gartaro.Extension {
+	public enum TypeSoundX {
+		Sound,
+		Music
+	}
+}
