@@ -105,6 +105,8 @@ namespace UnityEngine
         public static float Clamp01(float v) { return Clamp(v, 0, 1); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
+        public static float Abs(float f) { return Math.Abs(f); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
 
         /// <summary>A critically damped spring toward target, reached in about smoothTime.</summary>
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)

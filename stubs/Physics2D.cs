@@ -22,7 +22,7 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        public float gravityScale = 1, mass = 1, angularDrag = 0.05f;
+        public float gravityScale = 1, mass = 1;
         public Vector2 velocity;
 
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }

@@ -68,6 +68,21 @@ namespace Gartaro.Extension
             if (_isStart)
             {
                 base.SyncForce(f);
+                // The legs are laid end to end from the start; f × Speed, clamped to 0..1, is the
+                // share of the whole path, as RigiSyncMove does for its one leg.
+                float total = 0;
+                foreach (var leg in MoveLiseList)
+                {
+                    total += leg.Distance;
+                }
+                float left = Mathf.Clamp01(f * Speed) * total;
+                _currentPos = _firstPosition;
+                foreach (var leg in MoveLiseList)
+                {
+                    float step = Mathf.Min(left, leg.Distance);
+                    _currentPos += leg.Direction.normalized * step;
+                    left -= step;
+                }
             }
         }
 

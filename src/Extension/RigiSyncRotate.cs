@@ -35,7 +35,7 @@ namespace Gartaro.Extension
                 _rb = GetComponent<Rigidbody2D>();
                 _isInit = true;
             }
-            _firstAngle = transform.rotation.z;
+            _firstAngle = transform.eulerAngles.z;
             _currentAngle = _firstAngle;
             _isStart = true;
         }
@@ -52,7 +52,7 @@ namespace Gartaro.Extension
             {
                 base.Update();
                 // Left turns toward the positive angle, Right toward the negative.
-                _rb.MoveRotation(Mathf.Lerp(_rb.angularDrag, (Direction == RotaDirection.Left ? 1 : -1) * _currentAngle, SmoothTime));
+                _rb.MoveRotation(Mathf.Lerp(_rb.rotation, (Direction == RotaDirection.Left ? 1 : -1) * _currentAngle, SmoothTime));
             }
         }
 

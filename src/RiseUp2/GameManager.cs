@@ -521,7 +521,7 @@ namespace Gartaro.RiseUp2
         public void OnConfigLick()
         {
            
-            // Freezes time while the config popup is open. Nothing here sets it back.
+            // Freezes time while the config popup is open. Closing the popup lets it run again.
             Time.timeScale = 0;
             GameUI.ShowConfigPopup(true);
         }

@@ -33,6 +33,9 @@ namespace Gartaro.RiseUp2 {
 
 		public void ShowConfigPopup(bool isActive) {
 			ConfigPopup.SetActive (isActive);
+			if (!isActive) {
+				Time.timeScale = 1;
+			}
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace Gartaro.RiseUp2
                 _rb = GetComponent<Rigidbody2D>();
                 _isInit = true;
             }
-            _firstAngle = this.transform.rotation.z;
+            _firstAngle = this.transform.eulerAngles.z;
             _currentAngle = _firstAngle;
             _isStart = true;
         }
@@ -59,9 +59,9 @@ namespace Gartaro.RiseUp2
                 // the angle and Right decreases it.
                 _currentAngle += (Direction == RotaDirection.Left ? 1 : -1)*(Speed*Time.deltaTime * 500);
                 _rb.MoveRotation(_currentAngle);
-                // A MaxAngle of 0 or less means no limit. Only an increasing angle can pass the
-                // limit.
-                if (MaxAngle > 0 && _currentAngle > MaxAngle)
+                // A MaxAngle of 0 or less means no limit. The turn from the start angle counts
+                // either way.
+                if (MaxAngle > 0 && Mathf.Abs(_currentAngle - _firstAngle) > MaxAngle)
                 {
                     _isStart = false;
                 }
