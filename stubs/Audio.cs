@@ -36,6 +36,7 @@ namespace UnityEngine
         public bool loop, mute;
         AudioClip _playing;
         double _startClock;
+        static double[] _cos, _sin;
 
         public void Play() { PlayOneShot(clip, volume); }
 
@@ -73,14 +74,23 @@ namespace UnityEngine
                 double w = 0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a);
                 x[i] = _playing.Sample(start + i) * w * (mute ? 0 : volume);
             }
+            if (_cos == null || _cos.Length != n)
+            {
+                _cos = new double[n];
+                _sin = new double[n];
+                for (int i = 0; i < n; i++)
+                {
+                    _cos[i] = Math.Cos(2 * Math.PI * i / n);
+                    _sin[i] = Math.Sin(2 * Math.PI * i / n);
+                }
+            }
             for (int k = 0; k < bins.Length; k++)
             {
                 double re = 0, im = 0;
                 for (int i = 0; i < n; i++)
                 {
-                    double p = 2 * Math.PI * k * i / n;
-                    re += x[i] * Math.Cos(p);
-                    im -= x[i] * Math.Sin(p);
+                    re += x[i] * _cos[k * i % n];
+                    im -= x[i] * _sin[k * i % n];
                 }
                 bins[k] = (float)(Math.Sqrt(re * re + im * im) / n);
             }
