@@ -21,7 +21,14 @@ namespace Example
             while ((line = Console.ReadLine()) != null)
             {
                 Console.WriteLine("> " + line);
-                Host.Execute(line, Console.Out);
+                try
+                {
+                    Host.Execute(line, Console.Out);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("cannot do \"" + line + "\": " + (e.InnerException ?? e).Message);
+                }
             }
         }
     }

@@ -217,7 +217,6 @@ namespace UnityEngine
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Vector3 localEulerAngles { get { return _localEulerAngles; } set { _localEulerAngles = value; } }
         public Vector3 eulerAngles { get { return _localEulerAngles; } set { _localEulerAngles = value; } }
-        public Quaternion rotation { get { return Quaternion.Euler(_localEulerAngles); } }
         public Transform parent { get { return _parent; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's 2D physics (not the engine): gravity on bodies and overlap
-// messages between colliders, boxes only, no collision response.
+// messages between box colliders, no collision response.
 using System;
 
 namespace UnityEngine
@@ -57,14 +57,8 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector2 Extents(Vector3 s) { return new Vector2(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y)) * 0.5f; }
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        internal override Vector2 Extents(Vector3 s) { return Vector2.one * radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
     }
 
     public class Collision2D
