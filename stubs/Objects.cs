@@ -8,24 +8,13 @@ namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
         public virtual string name { get; set; }
 
-        public static void Destroy(Object obj)
+        public static void Destroy(Component c)
         {
-            if (obj is GameObject go)
-            {
-                go.SetActive(false);
-                go.transform.SetParent(null);
-                foreach (var c in go.components) Engine.all.Remove(c);
-            }
-            else if (obj is Component c)
-            {
-                if (c is MonoBehaviour mb && mb.enabled && c.gameObject.activeInHierarchy) Engine.Send(mb, "OnDisable");
-                c.gameObject.components.Remove(c);
-                Engine.all.Remove(c);
-            }
-            obj.destroyed = true;
+            if (c is MonoBehaviour mb && mb.enabled && c.gameObject.activeInHierarchy) Engine.Send(mb, "OnDisable");
+            c.gameObject.components.Remove(c);
+            Engine.all.Remove(c);
         }
 
         public static void DontDestroyOnLoad(Object target) { }
@@ -34,15 +23,14 @@ namespace UnityEngine
         /// Deep copy of the object tree. Serialized fields that point into the original tree
         /// point into the copy; the copy wakes once wired, if active.
         /// </summary>
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            var source = original is Component oc ? oc.gameObject : original as GameObject;
             var map = new Dictionary<Object, Object>();
-            var copy = CopyTree(source, parent, map);
+            var copy = CopyTree(original, parent, map);
             foreach (var pair in map)
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
-            copy.SetActive(source.activeSelf);
-            return (T)map[original];
+            copy.SetActive(original.activeSelf);
+            return copy;
         }
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -103,11 +91,10 @@ namespace UnityEngine
             transform = (Transform)AddComponent(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _active; } }
         public bool activeInHierarchy
         {
-            get { return _active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
@@ -217,7 +204,7 @@ namespace UnityEngine
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Vector3 localEulerAngles { get { return _localEulerAngles; } set { _localEulerAngles = value; } }
         public Vector3 eulerAngles { get { return _localEulerAngles; } set { _localEulerAngles = value; } }
-        public Transform parent { get { return _parent; } set { SetParent(value); } }
+        public Transform parent { get { return _parent; } }
         public int childCount { get { return children.Count; } }
 
         public Vector3 lossyScale

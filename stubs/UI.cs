@@ -22,11 +22,9 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; private set; }
 
-        /// <summary>Set by the host while the pointer is on the UI.</summary>
-        public bool PointerOverUI;
-
         void OnEnable() { current = this; }
 
-        public bool IsPointerOverGameObject() { return PointerOverUI; }
+        /// <summary>The host's pointer is never on the UI: its buttons are clicked by name.</summary>
+        public bool IsPointerOverGameObject() { return false; }
     }
 }

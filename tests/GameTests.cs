@@ -38,9 +38,7 @@ namespace Tests
         [Fact]
         public void EndlessRunRisesAndSpawnsColouredPatterns()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             Run("wait 15");
 
             Assert.Equal(GameStatus.Playing, Game.Status);
@@ -49,16 +47,15 @@ namespace Tests
             var patterns = Engine.Components.OfType<MonoBasePattern>().Where(p => p.gameObject.activeInHierarchy).ToList();
             Assert.Equal(3, patterns.Count);
             Assert.All(patterns, p => Assert.Contains(Game.LevelManger.ColorList, c => c.BackgroundColor.Equals(p.Background.color)));
-            Assert.All(patterns.SelectMany(p => p.GetComponent<Transform>().gameObject.GetComponentsInChildren<ColorObstacle>(true)).Take(1),
-                o => Assert.NotNull(o.GetComponent<Renderer>().sharedMaterial));
+            var passed = patterns.OrderBy(p => p.transform.position.y).Take(2).SelectMany(p => p.gameObject.GetComponentsInChildren<ColorObstacle>(true));
+            Assert.NotEmpty(passed);
+            Assert.All(passed, o => Assert.NotNull(o.GetComponent<Renderer>().sharedMaterial));
         }
 
         [Fact]
         public void ZonesWakeObstaclesTouchedOnesFallAndWallsRemoveThem()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             var gate = Find<RigiObstacleMove>("Gate");
             Run("wait 6");
             Assert.True(gate.enabled);
@@ -74,9 +71,7 @@ namespace Tests
         [Fact]
         public void MusicMovesTheSyncObstacles()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             var pulse = Find<RigiSyncScale>("Pulse");
             var shaker = Find<RigiSyncMove>("Shaker");
             float shakerX = shaker.transform.position.x;
@@ -90,9 +85,7 @@ namespace Tests
         [Fact]
         public void DeathFromLevelTwoOffersAContinueThatResumesAfterASwipe()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             Run("wait 22");
             Assert.Equal(GameStatus.EndedWithContinue, Game.Status);
             Assert.True(Shows("ContinuePopup"));
@@ -110,9 +103,7 @@ namespace Tests
         [Fact]
         public void GiveUpShowsTheEndScreenWithItsDistances()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             Run("wait 22", "click UIContinuePopup.OnGiveUpButtonClick");
 
             Assert.Equal(GameStatus.EndedWithGiveUp, Game.Status);
@@ -124,9 +115,7 @@ namespace Tests
         [Fact]
         public void DeathBeforeLevelTwoGivesUp()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             Run("press 540 1900", "wait 8", "release");
 
             Assert.Equal(GameStatus.EndedWithGiveUp, Game.Status);
@@ -137,9 +126,7 @@ namespace Tests
         [Fact]
         public void EndScreenRestartsAndOpensChallenges()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             Run("press 540 1900", "wait 8", "release", "click UIEnd.OnRestartButtonClick");
             Assert.Equal(GameMode.EndLess, Game.Mode);
             Assert.True(Shows("SwipeToPlay") && Shows("EndLessMode"));
@@ -179,9 +166,7 @@ namespace Tests
         [Fact]
         public void PauseStopsTheRiseAndResumeGoesOn()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             Run("wait 1", "click GameManager.PauseGame");
             float y = Game.CameraMove.transform.position.y;
             Run("wait 2");
@@ -195,10 +180,8 @@ namespace Tests
         [Fact]
         public void ConfigSettersTakeEffectAndAreReadBackAtTheNextStart()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
+            StartEndless();
             Assert.True(Shows("ConfigButton"));
-            Swipe();
             Run("click GameManager.OnConfigLick");
             Assert.True(Shows("ConfigPopup"));
             Run("click GameManager.SetSpeedOffset 2", "click GameManager.SetMassOffset 5", "click GameManager.SetGravityOffset 0.5",
@@ -207,11 +190,9 @@ namespace Tests
             Run("wait 1");
             Assert.Equal(y + 3, Game.CameraMove.transform.position.y, 1);
 
-            Scene.Build();
+            StartEndless();
             Assert.Equal(new[] { 2f, 5f, 0.5f }, new[] { Game.SpeedOffset, Game.MassOffset, Game.GravityOffset });
-            Run("click UIStart.OnPlayButtonClick");
             Assert.Equal(5f, Game.Handle.GetComponent<Rigidbody2D>().mass);
-            Swipe();
             Assert.All(Engine.Components.OfType<RigiObstacle>().Where(o => o.gameObject.activeInHierarchy), o => Assert.Equal(0.5f, o.GravityReal));
         }
 
@@ -226,9 +207,7 @@ namespace Tests
         [Fact]
         public void BestDistanceDifficultyAndChallengeLevelCarryOver()
         {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
+            StartEndless();
             Run("wait 22", "click UIContinuePopup.OnGiveUpButtonClick");
             int best = Game.Player.BestDistance;
             int difficulty = Game.Player.DifficultLevel;

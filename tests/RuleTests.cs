@@ -12,14 +12,6 @@ namespace Tests
     /// <summary>The rules and branches that the jobs rest on.</summary>
     public class RuleTests : SceneTest
     {
-        static LevelsManager StartEndless()
-        {
-            Scene.Build();
-            Run("click UIStart.OnPlayButtonClick");
-            Swipe();
-            return Game.LevelManger;
-        }
-
         static MonoBasePattern Newest()
         {
             return Engine.Components.OfType<MonoBasePattern>().Where(p => p.gameObject.activeInHierarchy)

@@ -40,6 +40,15 @@ namespace Tests
             Run("press 540 900", "press 540 1000", "release");
         }
 
+        /// <summary>A new scene, Play, and a swipe: an endless run has begun.</summary>
+        protected static LevelsManager StartEndless()
+        {
+            Scene.Build();
+            Run("click UIStart.OnPlayButtonClick");
+            Swipe();
+            return Game.LevelManger;
+        }
+
         /// <summary>The active component of that type on the object of that name.</summary>
         protected static T Find<T>(string name) where T : Component
         {
