@@ -13,9 +13,14 @@ namespace Example
         public static void Run()
         {
             Engine.Reset();
-            var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-            camera.AddComponent<Camera>();
+            Audio();
+            Handle();
+            Rotator();
+        }
 
+        /// <summary>AudioManager, once a process: it is made on first use and kept.</summary>
+        public static void Audio()
+        {
             var audio = AudioManager.Api.Init();
             audio.SetKey("parts");
             Console.WriteLine("AudioManager: music volume read back {0:F2}", audio.GetVolume(TypeSoundX.Music));
@@ -32,7 +37,11 @@ namespace Example
             Console.WriteLine("AudioManager: after 1 s, {0} sound sources left", Sources(audio) - 1);
             audio.StopMusic();
             Console.WriteLine("AudioManager: music stopped, playing {0}", audio.MusicSource.isPlaying);
+        }
 
+        public static void Handle()
+        {
+            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
             var handle = new GameObject("Handle2");
             handle.AddComponent<Rigidbody2D>().gravityScale = 0;
             var movement = handle.AddComponent<HandleMovement2>();
@@ -42,7 +51,10 @@ namespace Example
             Engine.Run(0.05f);
             Input.Release();
             Console.WriteLine("HandleMovement2: follower at {0}", movement.Tran.position);
+        }
 
+        public static void Rotator()
+        {
             var rotator = new GameObject("Rotator").AddComponent<ActRotatorExample>();
             Engine.Run(2);
             Console.WriteLine("ActRotatorExample: turned to {0} after 2 s", rotator.transform.eulerAngles);

@@ -221,29 +221,46 @@ namespace Tests
             Assert.Equal(2, Game.Player.ChallengeModeLevel);
         }
 
-        [Fact]
-        public void PartsExampleRunsAudioManagerHandleMovement2AndActRotator()
+        static string RunParts(Action part)
         {
+            Engine.Reset();
             var output = new StringWriter();
             var console = Console.Out;
             Console.SetOut(output);
             try
             {
-                Parts.Run();
+                part();
             }
             finally
             {
                 Console.SetOut(console);
             }
-            var text = output.ToString();
+            return output.ToString();
+        }
+
+        [Fact]
+        public void PartsExamplePlaysAndKeepsAudioManagerVolumes()
+        {
+            var text = RunParts(Parts.Audio);
+
             Assert.Contains("music volume read back 1.00", text);
             Assert.Contains("sound playing on 1 sources, music Song playing True", text);
             Assert.Contains("after 1 s, 0 sound sources left", text);
             Assert.Contains("music stopped, playing False", text);
-            Assert.Contains("HandleMovement2: follower at (0.00, 10.00, 0.00)", text);
-            Assert.Contains("ActRotatorExample: turned to (0.00, 10.00, 0.00)", text);
             PlayerPrefs.Path = PlayerPrefs.Path;
             Assert.Equal(0.4f, PlayerPrefs.GetFloat("parts_music"));
+        }
+
+        [Fact]
+        public void PartsExampleMovesHandleMovement2sFollower()
+        {
+            Assert.Contains("HandleMovement2: follower at (0.00, 10.00, 0.00)", RunParts(Parts.Handle));
+        }
+
+        [Fact]
+        public void PartsExampleTurnsActRotatorExample()
+        {
+            Assert.Contains("ActRotatorExample: turned to (0.00, 10.00, 0.00) after 2 s", RunParts(Parts.Rotator));
         }
     }
 }
