@@ -20,7 +20,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) { }
 
         /// <summary>
-        /// Deep copy of the object tree. Serialized fields that point into the original tree
+        /// Deep copy of the object tree. Public fields that point into the original tree
         /// point into the copy; the copy wakes once wired, if active.
         /// </summary>
         public static GameObject Instantiate(GameObject original, Transform parent)
@@ -53,7 +53,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
                                               System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false) || t.Assembly == typeof(Object).Assembly;
+                    bool serialized = f.IsPublic || t.Assembly == typeof(Object).Assembly;
                     if (!serialized || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
@@ -242,7 +242,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform { }
 
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
