@@ -169,7 +169,8 @@ namespace Tests
             StartEndless();
             Run("wait 1", "click GameManager.PauseGame");
             float y = Game.CameraMove.transform.position.y;
-            Run("wait 2");
+            Run("click GameManager.OnConfigLick", "click GameUIManager.ShowConfigPopup false", "wait 2");
+            Assert.Equal(GameStatus.Pausing, Game.Status);
             Assert.Equal(y, Game.CameraMove.transform.position.y);
 
             Run("click GameManager.ResumeGame", "wait 1");

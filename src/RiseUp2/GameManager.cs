@@ -521,7 +521,7 @@ namespace Gartaro.RiseUp2
         public void OnConfigLick()
         {
            
-            // Freezes time while the config popup is open. Closing the popup lets it run again.
+            // Freezes time while the config popup is open. Closing the popup lets it run again unless the game is paused.
             Time.timeScale = 0;
             GameUI.ShowConfigPopup(true);
         }

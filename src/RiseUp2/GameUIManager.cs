@@ -33,7 +33,7 @@ namespace Gartaro.RiseUp2 {
 
 		public void ShowConfigPopup(bool isActive) {
 			ConfigPopup.SetActive (isActive);
-			if (!isActive) {
+			if (!isActive && GameManager.Api.Status != GameStatus.Pausing) {
 				Time.timeScale = 1;
 			}
 		}
