@@ -81,6 +81,8 @@ namespace Example
             }
             var balloon = game.BalloonPlayer;
             output.WriteLine("  balloon " + (balloon.Char.activeSelf ? "shown" : balloon.PopEffect.activeSelf ? "popped" : "hidden"));
+            var shield = game.Handle.transform.position;
+            output.WriteLine("  shield at ({0:F2}, {1:F2})", shield.x, shield.y);
             foreach (var pattern in Engine.Components.OfType<MonoBasePattern>().Where(p => p.gameObject.activeInHierarchy))
             {
                 float y = pattern.transform.position.y;

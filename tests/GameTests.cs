@@ -39,9 +39,16 @@ namespace Tests
         public void EndlessRunRisesAndSpawnsColouredPatterns()
         {
             StartEndless();
+            var camera = Game.CameraMove.transform;
+            var shield = Game.Handle.transform;
+            Run("press 540 960");
+            float below = camera.position.y - shield.position.y;
             Run("wait 15");
 
             Assert.Equal(GameStatus.Playing, Game.Status);
+            Assert.Equal(below, camera.position.y - shield.position.y, 3);
+            Run("press 540 1060", "release");
+            Assert.Equal(below - 100 * 10f / 1920, camera.position.y - shield.position.y, 3);
             Assert.Equal(((int)Game.CameraMove.transform.position.y).ToString(), Text("Distance"));
             Assert.True(int.Parse(Text("Level").Split('/')[0]) >= 1);
             var patterns = Engine.Components.OfType<MonoBasePattern>().Where(p => p.gameObject.activeInHierarchy).ToList();
@@ -116,7 +123,7 @@ namespace Tests
         public void DeathBeforeLevelTwoGivesUp()
         {
             StartEndless();
-            Run("press 540 1900", "wait 8", "release");
+            Run("press 540 960", "press 540 1900", "wait 8", "release");
 
             Assert.Equal(GameStatus.EndedWithGiveUp, Game.Status);
             Assert.Equal(1, Game.Player.CurrentLevel);
@@ -127,13 +134,13 @@ namespace Tests
         public void EndScreenRestartsAndOpensChallenges()
         {
             StartEndless();
-            Run("press 540 1900", "wait 8", "release", "click UIEnd.OnRestartButtonClick");
+            Run("press 540 960", "press 540 1900", "wait 8", "release", "click UIEnd.OnRestartButtonClick");
             Assert.Equal(GameMode.EndLess, Game.Mode);
             Assert.True(Shows("SwipeToPlay") && Shows("EndLessMode"));
             Swipe();
             Assert.Equal(GameStatus.Playing, Game.Status);
 
-            Run("press 540 1900", "wait 8", "release", "click UIEnd.OnChallegesButtonClick");
+            Run("press 540 960", "press 540 1900", "wait 8", "release", "click UIEnd.OnChallegesButtonClick");
             Assert.Equal(GameMode.Challenge, Game.Mode);
             Assert.True(Shows("ChallengeMode") && Shows("HomeButton"));
         }

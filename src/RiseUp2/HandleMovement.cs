@@ -2,8 +2,8 @@ namespace Gartaro.RiseUp2 {
 	using UnityEngine;
 
 	/// <summary>
-	/// The shield: it follows the pointer's movement while the button is held, inside the camera's
-	/// edges, and rises with the camera it rides on.
+	/// The shield: it follows the pointer's movement on the screen while the button is held, inside
+	/// the camera's edges, and rises with the camera it rides on.
 	/// </summary>
 	[RequireComponent(typeof(Rigidbody2D))]
 	public class HandleMovement : MonoBehaviour {
@@ -24,7 +24,8 @@ namespace Gartaro.RiseUp2 {
 				_isDragging = false;
 				return;
 			}
-			Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			// Measured from the camera, so that only the finger's own movement moves the shield.
+			Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition) - Camera.main.transform.position;
 			if (_isDragging) {
 				// cameraEdges is (top, right, bottom, left) where the camera began; the camera has
 				// risen since.
