@@ -47,7 +47,7 @@ namespace Tests
 
             Assert.Equal(GameStatus.Playing, Game.Status);
             Assert.Equal(below, camera.position.y - shield.position.y, 3);
-            Run("press 540 1060", "release");
+            Run("press 540 1060");
             Assert.Equal(below - 100 * 10f / 1920, camera.position.y - shield.position.y, 3);
             Assert.Equal(((int)Game.CameraMove.transform.position.y).ToString(), Text("Distance"));
             Assert.True(int.Parse(Text("Level").Split('/')[0]) >= 1);
