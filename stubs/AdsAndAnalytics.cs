@@ -1,5 +1,6 @@
 // Stand-ins for the ad and analytics services (not the services): each prints what it was asked;
-// an ad calls back at once as if it ran to its end.
+// an ad calls back at once as if it ran to its end (a reward video is skipped only when a test's
+// own call says so).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,11 +10,12 @@ namespace Evvezo.CrossPromotion
     public class InHouseCrossPromotionHelper
     {
         public static readonly InHouseCrossPromotionHelper Instance = new InHouseCrossPromotionHelper();
+        public bool RewardVideoFinishes = true;
 
         public void ShowRewardVideoAds(Action<bool> onFinished)
         {
             Console.WriteLine("[ads] reward video shown");
-            onFinished(true);
+            onFinished(RewardVideoFinishes);
         }
 
         public void ShowIntertitialAds(Action<bool> onClosed)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Evvezo.CrossPromotion;
 using Example;
 using Gartaro.Extension;
 using Gartaro.RiseUp2;
@@ -105,6 +106,13 @@ namespace Tests
             Run("wait 1");
             Assert.Equal(GameStatus.Playing, Game.Status);
             Assert.True(Game.CameraMove.transform.position.y > y);
+
+            InHouseCrossPromotionHelper.Instance.RewardVideoFinishes = false;
+            StartEndless();
+            Run("wait 22", "click UIContinuePopup.OnContinueButtonClick", "wait 2");
+            InHouseCrossPromotionHelper.Instance.RewardVideoFinishes = true;
+            Assert.Equal(GameStatus.EndedWithGiveUp, Game.Status);
+            Assert.True(Shows("EndUI"));
         }
 
         [Fact]

@@ -180,8 +180,8 @@ namespace Gartaro.RiseUp2
 
         private void OnAdsRewardWatched(bool isSuccess)
         {
-            isRewardVideoEnded = true;
-            OnAdsClosed(true);
+            isRewardVideoEnded = isSuccess;
+            OnAdsClosed(isSuccess);
         }
 
         private void OnRewardVideoEnded()
@@ -558,8 +558,7 @@ namespace Gartaro.RiseUp2
         /// Plays every clip once in random order before any repeats. When the queue is refilled,
         /// the clip that just played is left out of that round, so no clip plays twice in a row.
         /// For example, with clips 0–3 and last = 2, the new queue is some order of 0, 1 and 3. A
-        /// single-clip list leaves nothing to queue once a clip has played, so the Dequeue after
-        /// the refill would throw.
+        /// single-clip list keeps its only clip, so it plays again.
         /// </summary>
         private AudioClip GetRandomMusic()
         {
@@ -578,7 +577,7 @@ namespace Gartaro.RiseUp2
 
             for (int i = 0; i < AudioClipList.Count; i++)
             {
-                if (_lastAudioClipIndex >= 0 && i == _lastAudioClipIndex)
+                if (_lastAudioClipIndex >= 0 && i == _lastAudioClipIndex && AudioClipList.Count > 1)
                 {
                     continue;
                 }

@@ -438,8 +438,8 @@ namespace Gartaro.RiseUp2
 
         /// <summary>
         /// Refills only when the queue is empty, so every colour is used once per round. The last
-        /// colour used is left out of the refill so it does not repeat across rounds. With fewer
-        /// than two colours, the refill can come out empty.
+        /// colour used is left out of the refill so it does not repeat across rounds. A single
+        /// colour is kept, so it is used again.
         /// </summary>
         private void RandomLevelColor()
         {
@@ -457,7 +457,7 @@ namespace Gartaro.RiseUp2
 
             for (int i = 0; i < ColorList.Count; i++)
             {
-                if (_lastLevelColor >= 0 && i == _lastLevelColor)
+                if (_lastLevelColor >= 0 && i == _lastLevelColor && ColorList.Count > 1)
                 {
                     continue;
                 }
