@@ -35,14 +35,16 @@ namespace UnityEngine
         public float volume = 1, pitch = 1;
         public bool loop, mute;
         AudioClip _playing;
+        float _scale;
         double _startClock;
         static double[] _cos, _sin;
 
-        public void Play() { PlayOneShot(clip, volume); }
+        public void Play() { PlayOneShot(clip); }
 
-        public void PlayOneShot(AudioClip c, float volumeScale)
+        public void PlayOneShot(AudioClip c, float volumeScale = 1)
         {
             _playing = c;
+            _scale = volumeScale;
             _startClock = Engine.clock;
         }
 
@@ -72,7 +74,7 @@ namespace UnityEngine
             {
                 double a = 2 * Math.PI * i / (n - 1);
                 double w = 0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a);
-                x[i] = _playing.Sample(start + i) * w * (mute ? 0 : volume);
+                x[i] = _playing.Sample(start + i) * w * (mute ? 0 : volume * _scale);
             }
             if (_cos == null || _cos.Length != n)
             {

@@ -265,6 +265,19 @@ namespace Tests
             Assert.Contains("music stopped, playing False", text);
             PlayerPrefs.Path = PlayerPrefs.Path;
             Assert.Equal(0.4f, PlayerPrefs.GetFloat("parts_music"));
+
+            var audio = AudioManager.Api;
+            var tone = AudioClip.Create("Tone", 8000, 1, 8000, false);
+            tone.SetData(Enumerable.Range(0, 8000).Select(i => (float)Math.Sin(i)).ToArray(), 0);
+            audio.AddAudioClip(tone);
+            audio.SetMute(TypeSoundX.Sound, false);
+            audio.SetVolume(TypeSoundX.Sound, 0.4f);
+            audio.PlayMusic("Tone");
+            audio.PlaySound("Tone");
+            float[] music = new float[64], sound = new float[64];
+            audio.MusicSource.GetSpectrumData(music, 0, FFTWindow.BlackmanHarris);
+            audio.gameObject.GetComponentsInChildren<AudioSource>(false).Last().GetSpectrumData(sound, 0, FFTWindow.BlackmanHarris);
+            Assert.Equal(music, sound);
         }
 
         [Fact]

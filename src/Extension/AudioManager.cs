@@ -267,7 +267,7 @@ namespace Gartaro.Extension {
 					_soundList.Add (new AudioSourceInfo (source, clip.length));
 					source.mute = IsSoundMute;
 					source.clip = clip;
-					source.PlayOneShot (source.clip, source.volume);
+					source.PlayOneShot (source.clip);
 					return source;
 				} else {
 					source.mute = IsMusicMute;
